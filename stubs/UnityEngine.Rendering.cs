@@ -1,0 +1,2 @@
+// A stand-in for Unity's rendering namespace.
+namespace UnityEngine.Rendering { }
