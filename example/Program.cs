@@ -17,8 +17,8 @@ public partial class Program
     {
         Camera.current = camera;
         script.SendMessage("OnPreRender");
-        var src = new RenderTexture { frame = frame, descriptor = { width = 1920, height = 1080, autoGenerateMips = true } };
-        if (frame != null) script.SendMessage("OnRenderImage", src, dest);
+        if (frame != null)
+            script.SendMessage("OnRenderImage", new RenderTexture { frame = frame, descriptor = { width = 1920, height = 1080, autoGenerateMips = true } }, dest);
         return Shader.globals[Shader.PropertyToID("_CameraOpaqueTexture")];
     }
 }
